@@ -14,14 +14,14 @@ public class thorndoorscript : MonoBehaviour{
 
     /// <summary>
     /// Opening waits 2.5 seconds before removing the thorn collider, while closing restores it
-    /// after 0.1 seconds. Neither call cancels the other, so the coroutine that finishes last
-    /// decides the state.
+    /// after 0.1 seconds and cancels an opening still pending.
     /// </summary>
     public void activateOpen(){
-        StartCoroutine(WaitForDown());
+        StartCoroutine("WaitForDown");
     }
 
     public void activateClose(){
+        StopCoroutine("WaitForDown");
         StartCoroutine(WaitForUp());
     }
 

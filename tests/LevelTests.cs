@@ -175,5 +175,10 @@ public class LevelTests : GameTest{
         Assert.False(wall.enabled);
         Frame.Step(0.05f);
         Assert.True(wall.enabled);
+        plate.SendMessage("OnTriggerEnter", sheep);
+        Frame.Step(0.5f);
+        plate.SendMessage("OnTriggerExit", sheep);
+        Steps(5, 0.5f);
+        Assert.True(wall.enabled);
     }
 }
